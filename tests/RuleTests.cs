@@ -34,15 +34,19 @@ public class RuleTests {
 	public void GameState_WarnsPast80AndBelow20PercentAtMostOnceIn10s_WinsAtZeroOrBelow_LosesAtMax() {
 		Play play = new Play();
 		GameState state = EmptyGame(play);
-		for (int i = 0; i < 159; i++) state.AddRabbit();
+		for (int i = 0; i < 150; i++) state.AddRabbit();
 		play.Wait(10.1f);
+		for (int i = 0; i < 9; i++) state.AddRabbit();
+		Assert.Equal(0, play.Said("plays Infestation"));
 		state.AddRabbit();
 		state.RemoveRabbits(1);
 		state.AddRabbit();
 		Assert.Equal(1, play.Said("plays Infestation"));
-		state.RemoveRabbits(120);
+		state.RemoveRabbits(100);
 		play.Wait(10.1f);
-		state.RemoveRabbits(1);
+		state.RemoveRabbits(19);
+		Assert.Equal(0, play.Said("plays Endangered"));
+		state.RemoveRabbits(2);
 		Assert.Equal(1, play.Said("plays Endangered"));
 		state.RemoveRabbits(50);
 		Assert.Equal(-11, state.GetNumRabbits());
