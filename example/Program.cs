@@ -13,17 +13,22 @@ public static class Program {
 		while (!Engine.quit && (line = Console.ReadLine()) != null) {
 			string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
-			string rest = string.Join(" ", words.Skip(1));
-			switch (words[0]) {
-			case "wait": Engine.Run(Number(words[1])); break;
-			case "mouse": Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0); break;
-			case "down": Input.SetButton(rest, true); break;
-			case "up": Input.SetButton(rest, false); break;
-			case "axis": Input.SetAxis(string.Join(" ", words.Skip(1).Take(words.Length - 2)), Number(words.Last())); break;
-			case "portal": Portal(words.Length > 1 ? words[1] : "", words.Length > 2 ? string.Join(" ", words.Skip(2)) : ""); break;
-			case "screen": Screen(); break;
-			default: Console.WriteLine("commands: wait SECONDS, mouse X Y, down|up BUTTON, axis NAME VALUE, portal off|guest|user NAME, screen"); break;
-			}
+			try { Command(words); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Command(new[] { "help" }); }
+		}
+	}
+
+	static void Command(string[] words) {
+		string rest = string.Join(" ", words.Skip(1));
+		switch (words[0]) {
+		case "wait": Engine.Run(Number(words[1])); break;
+		case "mouse": Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0); break;
+		case "down": Input.SetButton(rest, true); break;
+		case "up": Input.SetButton(rest, false); break;
+		case "axis": Input.SetAxis(string.Join(" ", words.Skip(1).Take(words.Length - 2)), Number(words.Last())); break;
+		case "portal": Portal(words.Length > 1 ? words[1] : "", words.Length > 2 ? string.Join(" ", words.Skip(2)) : ""); break;
+		case "screen": Screen(); break;
+		default: Console.WriteLine("commands: wait SECONDS, mouse X Y, down|up BUTTON, axis NAME VALUE, portal off|guest|user NAME, screen"); break;
 		}
 	}
 
