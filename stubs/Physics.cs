@@ -96,10 +96,12 @@ namespace UnityEngine {
 			float dt = Time.deltaTime;
 			Terrain terrain = Terrain.activeTerrain;
 			List<Rigidbody> bodies = Engine.Live<Rigidbody>();
-			foreach (Rigidbody b in bodies) {
+			Collider[] colliders = bodies.ConvertAll(b => b.GetComponent<Collider>()).ToArray();
+			for (int i = 0; i < bodies.Count; i++) {
+				Rigidbody b = bodies[i];
+				Collider c = colliders[i];
 				if (b.useGravity) b.velocity += gravity * dt;
 				Vector3 p = b.transform.position + b.velocity * dt;
-				Collider c = b.GetComponent<Collider>();
 				if (terrain) {
 					float floor = terrain.GetPosition().y + terrain.SampleHeight(p) + (c ? c.radius : 0);
 					bool landed = p.y <= floor;
@@ -115,10 +117,10 @@ namespace UnityEngine {
 			}
 			HashSet<KeyValuePair<Rigidbody, Rigidbody>> touching = new HashSet<KeyValuePair<Rigidbody, Rigidbody>>();
 			for (int i = 0; i < bodies.Count; i++) {
-				Collider ci = bodies[i].GetComponent<Collider>();
+				Collider ci = colliders[i];
 				if (!ci) continue;
 				for (int j = i + 1; j < bodies.Count; j++) {
-					Collider cj = bodies[j].GetComponent<Collider>();
+					Collider cj = colliders[j];
 					if (!cj || Vector3.Distance(ci.transform.position, cj.transform.position) > ci.radius + cj.radius) continue;
 					KeyValuePair<Rigidbody, Rigidbody> pair = new KeyValuePair<Rigidbody, Rigidbody>(bodies[i], bodies[j]);
 					touching.Add(pair);
