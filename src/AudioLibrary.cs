@@ -364,20 +364,19 @@ public class AudioLibrary : MonoBehaviour
 	// PRIVATE UTILITY FUNCTION
 	protected void PlayClip(AudioClip toPlay, GameObject sourceObj = null, bool important = false)
 	{
-		bool temp = false;
-		AudioSource temp2 = gameObject.GetComponent<AudioSource>(); // Mother audiosource
-		AudioSource source = null;
+		bool oneShot = false;
+		AudioSource motherSource = gameObject.GetComponent<AudioSource>();
 		
 		// If no object was passed, set up a new source
 		if(sourceObj == null)
 		{
 			sourceObj = CreateSource("One shot audio");
 			
-			sourceObj.transform.position = temp2.transform.position;
-			temp = true;
+			sourceObj.transform.position = motherSource.transform.position;
+			oneShot = true;
 		}
 		
-		source = sourceObj.GetComponent<AudioSource>();
+		AudioSource source = sourceObj.GetComponent<AudioSource>();
 		
 		// A busy shared source skips the new clip instead of cutting off the one playing.
 		if(!source.isPlaying)
@@ -393,7 +392,7 @@ public class AudioLibrary : MonoBehaviour
 		
 			// If the source was busy, a one-shot source is never destroyed; that can only happen
 			// if it was playing, which a fresh one is not.
-			if(temp)
+			if(oneShot)
 				Destroy(sourceObj, toPlay.length);
 		}
 	}
