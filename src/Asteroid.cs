@@ -109,14 +109,14 @@ public class Asteroid : MonoBehaviour {
 	{
 		Collider[] rabbitsHit = Physics.OverlapSphere(impactPos, KILL_RADIUS);
 		int rabbitsKilled = 0;
-		foreach (Collider rab in rabbitsHit)
+		foreach (Collider rabbitCollider in rabbitsHit)
 		{
-			MoveBehavior rabbEpt = rab.gameObject.GetComponent<MoveBehavior> ();
-			if(rabbEpt != null)
+			MoveBehavior rabbit = rabbitCollider.gameObject.GetComponent<MoveBehavior> ();
+			if(rabbit != null)
 			{
 				// Kill returns how many rabbits died, so a rabbit hit by several colliders is
 				// counted however Kill reports it.
-				rabbitsKilled += rabbEpt.Kill();
+				rabbitsKilled += rabbit.Kill();
 			}
 		}
 		if(rabbitsKilled > 0)
