@@ -125,10 +125,10 @@ public class Asteroid : MonoBehaviour {
 			// of the stats.
 			gameState.GetComponent<GameState>().RemoveRabbits(rabbitsKilled);
 			
-			// Create burger text
-			Vector3 vectorTowardsCamera = transform.position - Camera.main.transform.position;
+			// Create the kill count text
+			Vector3 vectorFromCamera = transform.position - Camera.main.transform.position;
 			
-			Quaternion textRot = Quaternion.LookRotation(vectorTowardsCamera, Camera.main.transform.up);
+			Quaternion textRot = Quaternion.LookRotation(vectorFromCamera, Camera.main.transform.up);
 			
 			GameObject newText = (GameObject)Instantiate(explosionText, impactPos, textRot);
 			newText.GetComponent<ExplosionText>().SetNumber(rabbitsKilled);
