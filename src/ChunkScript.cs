@@ -18,9 +18,9 @@ public class ChunkScript : MonoBehaviour
 			return;
 		}
 		
-		Rigidbody[] chunkRidges = GetComponentsInChildren<Rigidbody>();
+		Rigidbody[] chunkBodies = GetComponentsInChildren<Rigidbody>();
 		
-		int numChunks = chunkRidges.Length;
+		int numChunks = chunkBodies.Length;
 		
 		// Number of radians between chunks
 		float angleDelta = 2.0f * Mathf.PI / numChunks;
@@ -31,10 +31,10 @@ public class ChunkScript : MonoBehaviour
 			// Each chunk gets a random angle inside its own slice, e.g. with 4 chunks, chunk 1
 			// falls between 90 and 180 degrees.
 			float angleFraction = angleDelta * i + Random.Range(0, angleDelta);
-			float force = Random.Range(0.8f,1.2f);
+			float randomFactor = Random.Range(0.8f,1.2f);
 			
-			Vector3 forceArg = new Vector3(Mathf.Cos(angleFraction) * outwardForce, upwardForce * force, Mathf.Sin(angleFraction) * outwardForce);
-			chunkRidges[i].AddForce(forceArg, ForceMode.Impulse);
+			Vector3 forceArg = new Vector3(Mathf.Cos(angleFraction) * outwardForce, upwardForce * randomFactor, Mathf.Sin(angleFraction) * outwardForce);
+			chunkBodies[i].AddForce(forceArg, ForceMode.Impulse);
 		}
 		
 		forceApplied = true;
