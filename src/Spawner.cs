@@ -9,9 +9,7 @@ public class Spawner : MonoBehaviour {
     public Rect spawnArea = new Rect(120, 100, 720, 800);
 
     private void Start() {
-        int baseSpawnCount = 0;
-
-        for(baseSpawnCount = 0; baseSpawnCount < spawnCount; baseSpawnCount++) {
+        for(int i = 0; i < spawnCount; i++) {
             // Rotation accumulates over the loop, so each rabbit gets a further random yaw.
             this.transform.Rotate(new Vector3(0, Random.Range(0f, 360f), 0));
 
