@@ -19,8 +19,8 @@ public class MainMenuGUIScript : MonoBehaviour {
 	}
 
 	void DrawOptionsButton(){
-		int buttonWidth = (int)optionsButtonTexture.width;
-		int buttonHeight = (int)optionsButtonTexture.height;
+		int buttonWidth = optionsButtonTexture.width;
+		int buttonHeight = optionsButtonTexture.height;
 		
 		float buttonX = 10;
 		// The button is drawn at half the texture size, 10 px above the bottom edge. A 64 px
@@ -44,7 +44,7 @@ public class MainMenuGUIScript : MonoBehaviour {
 		//show a volume slider
 		int sliderWidth = 200;
 		int sliderHeight = 100;
-		int buttonHeight = (int)optionsButtonTexture.height;
+		int buttonHeight = optionsButtonTexture.height;
 		
 		float sliderX = 10;
 		// Places the panel directly above the options button.
