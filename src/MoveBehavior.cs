@@ -75,10 +75,10 @@ public class MoveBehavior : MonoBehaviour {
 				collision.rigidbody.AddExplosionForce(200, this.transform.position, 1, 3);
 
                 int rabbitCount = gameState.GetComponent<GameState>().GetNumRabbits();
-                int keepRabbits = gameState.GetComponent<GameState>().GetMaxRabbits();
+                int maxRabbits = gameState.GetComponent<GameState>().GetMaxRabbits();
 
 				//start the time until birth
-				if(nursingTimeRemaining <= 0 && timeUntilBirth <= 0 && rabbitCount <= keepRabbits) {
+				if(nursingTimeRemaining <= 0 && timeUntilBirth <= 0 && rabbitCount <= maxRabbits) {
 					timeUntilBirth = gestationPeriod;
 				}
 			}
@@ -104,8 +104,7 @@ public class MoveBehavior : MonoBehaviour {
 	
 	private Vector3 GetRandDirection(){
 		float angle = Random.value * Mathf.PI * 2;	
-		Vector3 bearing = new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle));
-		return bearing;
+		return new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle));
 	}
 	
 	private float GetRandBearingChangeTime(){
