@@ -9,8 +9,8 @@ public class LoserCameraScript : MonoBehaviour {
     protected const string KillsKey = "kills";
     protected const string BigKillKey = "bigkill";
     
-    protected const string const_Fail_Time = "You took too long!";
-    protected const string const_Fail_Population = "The bunny population got out of control!";
+    protected const string FailTimeMessage = "You took too long!";
+    protected const string FailPopulationMessage = "The bunny population got out of control!";
 
     public TextMesh ScoreText;
     public TextMesh KillsText;
@@ -54,7 +54,7 @@ public class LoserCameraScript : MonoBehaviour {
         }
 
         // Set whether or not GameState was found.
-        FailText.text = const_Fail_Population;
+        FailText.text = FailPopulationMessage;
 
         GameObject audioController = GameObject.Find("AudioController");
 
