@@ -44,7 +44,7 @@ public class CameraControl : MonoBehaviour {
 	/// <summary>
 	/// Clamps to the altitude and to movementBounds, where the rect's y axis maps to world z.
 	/// </summary>
-	void outofbounds(){
+	void ClampToBounds(){
 		float x,y,z;
 		//set x,y,and z to the x, y, and z of camera, but make it temporary
 		x = transform.position.x;
@@ -103,6 +103,6 @@ public class CameraControl : MonoBehaviour {
 		}
 		
 		// Runs after the reset too, so even the starting position is kept in bounds.
-		outofbounds();
+		ClampToBounds();
 	}
 }
