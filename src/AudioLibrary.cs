@@ -60,26 +60,27 @@ public class AudioLibrary : MonoBehaviour
 	}
 	
 	public void SetVolume (float newVolume) {
+		sfxVolume = newVolume;
 		
 			// Update all audio sources with the new volume
 		if(spawnSource != null) {
 		AudioSource spawnSourceSource = spawnSource.GetComponent<AudioSource>();
-		spawnSourceSource.volume = newVolume;
+		spawnSourceSource.volume = oldSpawnSourceVolume = newVolume;
 		}
 		
 		if(deathSource != null) {
 		AudioSource deathSourceSource = deathSource.GetComponent<AudioSource>();
-		deathSourceSource.volume = newVolume;
+		deathSourceSource.volume = oldDeathSourceVolume = newVolume;
 		}
 		
 		if(hitSource != null) {
 		AudioSource hitSourceSource = hitSource.GetComponent<AudioSource>();
-		hitSourceSource.volume = newVolume;
+		hitSourceSource.volume = oldHitSourceVolume = newVolume;
 		}
 		
 		if(fallSource != null) {
 		AudioSource fallSourceSource = fallSource.GetComponent<AudioSource>();
-		fallSourceSource.volume = newVolume;
+		fallSourceSource.volume = oldFallSourceVolume = newVolume;
 		}	
 	}
 	
@@ -89,31 +90,32 @@ public class AudioLibrary : MonoBehaviour
 	/// </summary>
 	protected void SetVolumeForDuration(float newVolume, float volumeDuration)
 	{
-		// A second call before the timer runs out resets the timer and overwrites the saved
-		// volumes with the ducked ones.
+		// A second call before the timer runs out resets the timer and keeps the volumes saved by
+		// the first.
+		bool ducked = volumeTimer > 0;
 		volumeTimer = volumeDuration;
 	
 		if(spawnSource != null) {
 		AudioSource spawnSourceSource = spawnSource.GetComponent<AudioSource>();
-		oldSpawnSourceVolume = spawnSourceSource.volume;
+		if(!ducked) oldSpawnSourceVolume = spawnSourceSource.volume;
 		spawnSourceSource.volume = newVolume;
 		}
 		
 		if(deathSource != null) {
 		AudioSource deathSourceSource = deathSource.GetComponent<AudioSource>();
-		oldDeathSourceVolume = deathSourceSource.volume;
+		if(!ducked) oldDeathSourceVolume = deathSourceSource.volume;
 		deathSourceSource.volume = newVolume;
 		}
 		
 		if(hitSource != null) {
 		AudioSource hitSourceSource = hitSource.GetComponent<AudioSource>();
-		oldHitSourceVolume = hitSourceSource.volume;
+		if(!ducked) oldHitSourceVolume = hitSourceSource.volume;
 		hitSourceSource.volume = newVolume;
 		}
 		
 		if(fallSource != null) {
 		AudioSource fallSourceSource = fallSource.GetComponent<AudioSource>();
-		oldFallSourceVolume = fallSourceSource.volume;
+		if(!ducked) oldFallSourceVolume = fallSourceSource.volume;
 		fallSourceSource.volume = newVolume;
 		}	
 	}

@@ -223,8 +223,12 @@ public class JobTests {
 		play.Drop();
 		Engine.Step();
 		Assert.Equal(1, play.Said("sound: Standard Asteroid(Clone) plays Asteroid Fall 1 at 0.30"));
-		Play.Find<AudioLibrary>("AudioController").PlaySound(AudioLibrary.SoundTypes.Winner);
+		AudioLibrary library = Play.Find<AudioLibrary>("AudioController");
+		library.PlaySound(AudioLibrary.SoundTypes.Winner);
 		Assert.Equal("sound: One shot audio plays Winner 1 at 0.30", play.printed.Last());
+		library.SetVolume(0.6f);
+		library.PlaySound(AudioLibrary.SoundTypes.Loser);
+		Assert.Equal("sound: One shot audio plays Loser 1 at 0.60", play.printed.Last());
 	}
 
 	[Fact]

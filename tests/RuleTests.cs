@@ -148,6 +148,14 @@ public class RuleTests {
 		Assert.Equal(0.1f, hit.volume);
 		play.Wait(0.2f);
 		Assert.Equal(0.5f, hit.volume);
+		library.PlaySound(AudioLibrary.SoundTypes.Endangered);
+		library.PlaySound(AudioLibrary.SoundTypes.Infestation);
+		play.Wait(3.1f);
+		Assert.Equal(0.5f, hit.volume);
+		library.PlaySound(AudioLibrary.SoundTypes.Endangered);
+		library.SetVolume(0.3f);
+		play.Wait(3.1f);
+		Assert.Equal(0.3f, hit.volume);
 	}
 
 	[Fact]
