@@ -66,6 +66,7 @@ public class MusicManager : MonoBehaviour {
     private void Awake() {
         if(_instance) {
             Destroy(gameObject);
+            return;
         }
 
         // Survives scene loads. The music sources are DontDestroyOnLoad too, so playback continues

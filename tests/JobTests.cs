@@ -35,6 +35,9 @@ public class JobTests {
 		MusicManager.SetVolume(0.4f);
 		Assert.Equal(0.4f, MusicManager.GetVolume());
 		Assert.Equal(0.4f, music.volume);
+		new GameObject("MusicManager", typeof(MusicManager));
+		Engine.Step();
+		Assert.Equal(0.4f, MusicManager.GetVolume());
 	}
 
 	[Fact]
