@@ -24,10 +24,12 @@ public class KongregateLoginScript : MonoBehaviour {
 
     /// <summary>
     /// Repeats the Start logic every frame, so the label follows sign-in changes without a scene
-    /// reload.
+    /// reload. A guest's colour is left to OnMouseEnter and OnMouseExit.
     /// </summary>
     void Update() {
-        this.renderer.material.color = Color.cyan;
+        if (Kongregate.isGuest == false) {
+            this.renderer.material.color = Color.cyan;
+        }
 
         if (Kongregate.isConnected == false) {
             this.renderer.enabled = false;
