@@ -82,9 +82,11 @@ public class MainMenuGUIScript : MonoBehaviour {
             }
 		}
 
-        // Restores the music volume live and writes both captured values back to prefs.
+        // Restores both volumes live and writes both captured values back to prefs.
         if(GUI.Button(new Rect(sliderX+60, sliderY+76, sliderWidth-120, 20), "RESET")) {
             MusicManager.SetVolume(oldMusicVolume);
+            GameObject audioController = GameObject.Find("AudioController");
+            if(audioController != null) audioController.GetComponent<AudioLibrary>().SetVolume(oldSFXVolume);
 
             PlayerPrefs.SetFloat("Music Volume", oldMusicVolume);
 		    PlayerPrefs.SetFloat("SFX Volume", oldSFXVolume);
