@@ -53,7 +53,7 @@ public class GameState : MonoBehaviour {
 		int oldRabbits = currentRabbits;
 		
 		currentRabbits ++;
-		if (currentRabbits >= maxRabbits) {
+		if (currentRabbits == maxRabbits) {
 			// Clearing audioController stops later AddRabbit calls from playing sounds before the
 			// scene change.
 			audioController = null;

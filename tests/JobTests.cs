@@ -169,7 +169,7 @@ public class JobTests {
 		play = new Play();
 		play.ToGame();
 		Program.Portal("user", "ann");
-		Play.Find<GameState>("GameState").maxRabbits = 100;
+		Play.Find<GameState>("GameState").maxRabbits = 99;
 		Engine.Step();
 		Assert.Equal("Loser", Engine.level);
 		Assert.Equal(1, play.Said("stat: GamesLost = 1"));
