@@ -121,7 +121,8 @@ public class AudioLibrary : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Puts back the volumes saved by SetVolumeForDuration; Update calls it once the timer ends.
+	/// Puts back the volumes saved by SetVolumeForDuration or set since by SetVolume; Update calls
+	/// it once the timer ends.
 	/// </summary>
 	protected void RestoreVolume()
 	{	
